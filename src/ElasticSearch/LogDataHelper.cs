@@ -19,6 +19,7 @@ namespace TinyDataCollection.Core.ElasticSearch
             // culture keeps the digits and separators fixed.
             data.DateTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzzz", DateTimeFormatInfo.InvariantInfo);
             data.OsVersion = Environment.OSVersion.VersionString;
+            data.DotnetVersion = Environment.Version.ToString();
 
             // The digest comes from the stack trace when present, otherwise from the description;
             // if both are blank it keeps LogData's default.
