@@ -12,7 +12,7 @@ namespace TinyDataCollection.Core.Net
 
         public BasicHttpRequestFilter(Action<JsonRequest> filter)
         {
-            _filter = filter ?? throw new ArgumentNullException(nameof(filter));
+            _filter = filter;
         }
 
         public void Apply(JsonRequest request)
