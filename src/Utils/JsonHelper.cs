@@ -27,7 +27,17 @@ namespace TinyDataCollection.Core.Utils
                     case '\r': builder.Append("\\r"); break;
                     case '\n': builder.Append("\\n"); break;
                     case '\t': builder.Append("\\t"); break;
-                    default: builder.Append(c); break;
+                    default:
+                        if (c < ' ')
+                        {
+                            // Any other control character would make the JSON string invalid.
+                            builder.Append("\\u").Append(((int) c).ToString("x4"));
+                        }
+                        else
+                        {
+                            builder.Append(c);
+                        }
+                        break;
                 }
             }
             return builder.ToString();

@@ -9,7 +9,7 @@ namespace TinyDataCollection.Core.Tests
         [Fact]
         public void GetRequestData_EscapesStringsIntoValidJson()
         {
-            const string trace = "at \"Main\" in C:\\src\\App.cs\r\n\tline 3";
+            const string trace = "at \"Main\" in C:\\src\\App.cs\r\n\tline 3: '\u0001', hexadecimal value 0x01";
             var request = new EsDataRequest(new LogData { StackTrace = trace, Description = "say \"hi\"" });
 
             var records = JsonDocument.Parse(request.GetRequestData()).RootElement;
